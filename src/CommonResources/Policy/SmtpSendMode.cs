@@ -1,0 +1,9 @@
+namespace QuaraVik.Common.Policy
+{
+	public enum SmtpSendMode
+	{
+		Network = 0,
+		SpecifiedPickupDirectory = 1,
+		IISPickupDirectory = 2,
+	}
+}

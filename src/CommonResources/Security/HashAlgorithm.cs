@@ -1,0 +1,7 @@
+namespace QuaraVik.Common.Security
+{
+	public enum HashAlgorithm
+	{
+		SHA512 = 1,
+	}
+}
