@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using QuaraVik.Common.ExceptionUtility;
 
 namespace QuaraVik.Common.DAL
 {

@@ -65,7 +65,7 @@ namespace QuaraVik.Common.Policy
             return value;
         }
 
-        public static SystemPropertyValue Parse( SystemProperty property, SystemPropertyEntity entity )
+        public static SystemPropertyValue Parse( RenteNor.Library.Policy.SystemProperty property, SystemPropertyEntity entity )
         {
             SystemPropertyValue value = null;
 

@@ -1,6 +1,5 @@
 using System;
 
-using RenteNor.Parser.Common;
 
 namespace RenteNor.Parser.Csv
 {

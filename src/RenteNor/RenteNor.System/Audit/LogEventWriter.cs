@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Transactions;
 using QuaraVik.Common.DAL;
 using QuaraVik.Common;
 

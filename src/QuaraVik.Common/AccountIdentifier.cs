@@ -1,0 +1,72 @@
+using System;
+using QuaraVik.Common.IO;
+
+namespace QuaraVik.Common
+{
+    /// <summary>
+    /// Represents a financial account identifier.
+    /// </summary>
+    [Serializable]
+    public struct AccountIdentifier
+    {
+        long _nativeValue;
+
+        public AccountIdentifier(long nativeValue)
+        {
+            _nativeValue = nativeValue;
+        }
+
+        /// <summary>
+        /// Gets whether the identifier is null (i.e. unassigned).
+        /// </summary>
+        public bool IsNull
+        {
+            get { return _nativeValue == -1; }
+        }
+
+        public long NativeValue
+        {
+            get { return _nativeValue; }
+        }
+
+        /// <summary>
+        /// Represents a null identifier value.
+        /// </summary>
+        public static readonly AccountIdentifier Null = new AccountIdentifier(-1L);
+
+        public void BinaryWrite(BinaryWriterEx writer)
+        {
+            writer.Write(_nativeValue);
+        }
+
+        public static AccountIdentifier BinaryRead(BinaryReaderEx reader)
+        {
+            return new AccountIdentifier(reader.ReadInt64());
+        }
+
+        public override string ToString()
+        {
+            return _nativeValue.ToString();
+        }
+
+        public override int GetHashCode()
+        {
+            return _nativeValue.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is AccountIdentifier && ((AccountIdentifier)obj)._nativeValue == _nativeValue;
+        }
+
+        public static bool operator ==(AccountIdentifier x, AccountIdentifier y)
+        {
+            return x._nativeValue == y._nativeValue;
+        }
+
+        public static bool operator !=(AccountIdentifier x, AccountIdentifier y)
+        {
+            return x._nativeValue != y._nativeValue;
+        }
+    }
+}

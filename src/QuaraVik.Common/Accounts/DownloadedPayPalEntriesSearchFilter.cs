@@ -1,0 +1,6 @@
+namespace QuaraVik.Common.Accounts
+{
+    public class DownloadedPayPalEntriesSearchFilter
+    {
+    }
+}

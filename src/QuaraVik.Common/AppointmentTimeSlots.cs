@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace QuaraVik.Common
+{
+    public class AppointmentTimeSlots : List<AppointmentTimeSlot>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaraVik.Common.Audit
+{
+    public enum EventLogEntryCategory
+    {
+        Moderate
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuaraVik.Common.Audit
+{
+    public class TransactionLogEntry
+    {
+    }
+}

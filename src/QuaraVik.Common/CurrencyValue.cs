@@ -1,0 +1,63 @@
+using System;
+using QuaraVik.Common.IO;
+
+namespace QuaraVik.Common
+{
+    /// <summary>
+    /// Represents an amount of a currency.
+    /// </summary>
+    [Serializable]
+    public struct CurrencyValue
+    {
+        CurrencyCode _currency;
+        decimal _amount;
+
+        public CurrencyValue(CurrencyCode currency, decimal amount)
+        {
+            _currency = currency;
+            _amount = amount;
+        }
+
+        public CurrencyCode Currency
+        {
+            get { return _currency; }
+        }
+
+        public decimal Amount
+        {
+            get { return _amount; }
+        }
+
+        /// <summary>
+        /// Represents no amount of no currency.
+        /// </summary>
+        public static readonly CurrencyValue Default = new CurrencyValue();
+
+        public void BinaryWrite(BinaryWriterEx writer)
+        {
+            writer.Write(_currency.Code ?? "");
+            writer.Write(_amount);
+        }
+
+        public static CurrencyValue BinaryRead(BinaryReaderEx reader)
+        {
+            CurrencyCode currency = reader.ReadString();
+            return new CurrencyValue(currency, reader.ReadDecimal());
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0}:{1}", _currency, _amount);
+        }
+
+        public override int GetHashCode()
+        {
+            return _currency.GetHashCode() ^ _amount.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is CurrencyValue && ((CurrencyValue)obj)._currency.Equals(_currency) && ((CurrencyValue)obj)._amount == _amount;
+        }
+    }
+}

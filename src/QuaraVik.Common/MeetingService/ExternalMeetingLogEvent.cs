@@ -1,0 +1,9 @@
+namespace QuaraVik.Common.MeetingService
+{
+    public enum ExternalMeetingLogEvent
+    {
+        StateChange,
+        MeetingExists,
+        CreateFailed
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuaraVik.Common.MeetingService
+{
+    public class ExternalMeetingSearchResult
+    {
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using QuaraVik.Common.IO;
+
+namespace QuaraVik.Common
+{
+    /// <summary>
+    /// Represents a service provider identifier.
+    /// </summary>
+    [Serializable]
+    public struct ProviderIdentifier
+    {
+        long _nativeValue;
+
+        public ProviderIdentifier(long nativeValue)
+        {
+            _nativeValue = nativeValue;
+        }
+
+        /// <summary>
+        /// Gets whether the identifier is null (i.e. unassigned).
+        /// </summary>
+        public bool IsNull
+        {
+            get { return _nativeValue == -1; }
+        }
+
+        public long NativeValue
+        {
+            get { return _nativeValue; }
+        }
+
+        /// <summary>
+        /// Represents a null identifier value.
+        /// </summary>
+        public static readonly ProviderIdentifier Null = new ProviderIdentifier(-1L);
+
+        public void BinaryWrite(BinaryWriterEx writer)
+        {
+            writer.Write(_nativeValue);
+        }
+
+        public static ProviderIdentifier BinaryRead(BinaryReaderEx reader)
+        {
+            return new ProviderIdentifier(reader.ReadInt64());
+        }
+
+        public override string ToString()
+        {
+            return _nativeValue.ToString();
+        }
+
+        public override int GetHashCode()
+        {
+            return _nativeValue.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ProviderIdentifier && ((ProviderIdentifier)obj)._nativeValue == _nativeValue;
+        }
+
+        public static bool operator ==(ProviderIdentifier x, ProviderIdentifier y)
+        {
+            return x._nativeValue == y._nativeValue;
+        }
+
+        public static bool operator !=(ProviderIdentifier x, ProviderIdentifier y)
+        {
+            return x._nativeValue != y._nativeValue;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuaraVik.Common
+{
+    public class UserAddress
+    {
+    }
+}
