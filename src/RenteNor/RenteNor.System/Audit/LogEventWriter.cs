@@ -11,7 +11,7 @@ namespace QuaraVik.Common.Audit
 	{
 		public static void Log(EventLogEntry entry)
 		{
-			using (new TransactionScope(TransactionScopeOption.RequiresNew))
+			using (var scope = new TransactionScope(TransactionScopeOption.RequiresNew))
 			{
 				// Record as structured log entry
 				try
@@ -29,22 +29,25 @@ namespace QuaraVik.Common.Audit
 					AuditLogEntryFailure(ex);
 					FallbackToSystemLog(entry);
 				}
+				scope.Complete();
 			}
 		}
 
 		public static void Log(Exception ex)
 		{
-			using (new TransactionScope(TransactionScopeOption.RequiresNew))
+			using (var scope = new TransactionScope(TransactionScopeOption.RequiresNew))
 			{
 				try
 				{
 					EventLogEntry entry = new EventLogEntry();
 					entry.Details = LogEventBuilder.ToString(ex);
+					ProviderFactory.Singleton.AuditProvider.LogEvent(entry);
 				}
 				catch (Exception sqlex)
 				{
 					AuditLogEntryFailure(sqlex);
 				}
+				scope.Complete();
 			}
 		}
 
