@@ -5,6 +5,12 @@ namespace QuaraVik.TaskQueue.Items
 {
     public class QueuedRequestServicApprove : QueuedItem
     {
+        public QueuedRequestServicApprove() { }
+        public QueuedRequestServicApprove(RequestServiceIdentifier requestServiceId)
+        {
+            RequestServiceId = requestServiceId;
+        }
+
         public override QueuedItemType ItemType
         {
             get { return QueuedItemType.RequestServicApprove; }
