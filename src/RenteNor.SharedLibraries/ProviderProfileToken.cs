@@ -79,7 +79,7 @@ namespace QuaraVik.SystemLibrary.Security
                 item.ResponseServiceId = ResponseServiceIdentifier.BinaryRead(reader);
                 item.FriendlyURL = reader.ReadBoolean();
 
-                response = (ServiceResponse)ResponseCode.UnpackingStreamDidNotMatchExpectation;
+                response = (ServiceResponse)ResponseCode.OK;
             }
             catch
             {
