@@ -5,7 +5,10 @@ namespace QuaraVik.TaskQueue.Items
 {
     public class QueuedRequestServicApprove : QueuedItem
     {
-        public QueuedRequestServicApprove() { }
+        public QueuedRequestServicApprove()
+        {
+        }
+
         public QueuedRequestServicApprove(RequestServiceIdentifier requestServiceId)
         {
             RequestServiceId = requestServiceId;
