@@ -117,7 +117,7 @@ namespace RenteNor.Library.Cache
             if (items.TryGet(index, out item))
             {
                 // Check expiration
-                if (item.AbsoluteExpiration > now && item.LastRequested.Add(item.SlidingExpiration) > now)
+                if (item.AbsoluteExpiration > now && now - item.LastRequested < item.SlidingExpiration)
                 {
                     itemFound = true;
                     item.LastRequested = now;
@@ -217,7 +217,7 @@ namespace RenteNor.Library.Cache
             RangeItemList items = _current;
             foreach (RangeCacheItem<TRange, TValue> item in items)
             {
-                if (item.AbsoluteExpiration > now && item.LastRequested.Add(item.SlidingExpiration) > now)
+                if (item.AbsoluteExpiration > now && now - item.LastRequested < item.SlidingExpiration)
                 {
                     valid.Add(item);
                 }

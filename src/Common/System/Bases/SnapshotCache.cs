@@ -35,7 +35,8 @@ namespace RenteNor.Library.Cache
                     }
                 }
             }
-            return _current.TryGetValue(key, out value);
+            value = default(TVALUE);
+            return _current != null && _current.TryGetValue(key, out value);
         }
 
         public void Clear()
@@ -51,7 +52,7 @@ namespace RenteNor.Library.Cache
                 if (Refresh(buffer))
                 {
                     _current = buffer;
-                    _nextRefresh = DateTime.Now.Add(_refreshInterval);
+                    _nextRefresh = _refreshInterval == TimeSpan.Zero ? DateTime.MaxValue : DateTime.Now.Add(_refreshInterval);
                 }
             }
         }

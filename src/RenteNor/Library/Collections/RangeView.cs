@@ -130,7 +130,7 @@ namespace RenteNor.Library.Collections
                             }
                             else if (Range<TRange>.IsLessThan(node.Value.Lower, maxUpper))
                             {
-                                InnerList.AddBefore(node, new LinkedListNode<Range<TRange>>(new Range<TRange>(minLower, node.Value.Upper)));
+                                InnerList.AddBefore(node, new LinkedListNode<Range<TRange>>(new Range<TRange>(minLower, maxUpper)));
                                 addedToRange = true;
                             }
                             else
@@ -175,7 +175,7 @@ namespace RenteNor.Library.Collections
                     {
                         node = null;
                     }
-                    else if (rangeToSubract.Intersects(node.Value))
+                    else if (rangeToSubract.EndsAfterLower(node.Value))
                     {
                         Range<TRange> buffer;
                         if (SplitLeft(node.Value, rangeToSubract, out buffer))
@@ -252,7 +252,7 @@ namespace RenteNor.Library.Collections
             }
             #endregion
             #region Private
-            private System.Collections.Generic.LinkedList<Range<TRange>>.Enumerator InnerEnumerator { get; set; }
+            private System.Collections.Generic.LinkedList<Range<TRange>>.Enumerator InnerEnumerator;
             #endregion
 
             #region IEnumerator<Range<TRange>> Members

@@ -78,7 +78,7 @@ namespace RenteNor.Library.Cache
                     DateTime now = DateTime.Now;
                     if (
                         item.AbsoluteExpiration > now &&
-                        item.LastRequested.Add(item.SlidingExpiration) > now
+                        now - item.LastRequested < item.SlidingExpiration
                     )
                     {
                         load = true;
@@ -184,7 +184,7 @@ namespace RenteNor.Library.Cache
                 foreach (var item1 in l)
                 {
                     item = item1;
-                    if (item.AbsoluteExpiration > now && item.LastRequested.Add(item.SlidingExpiration) > now)
+                    if (item.AbsoluteExpiration > now && now - item.LastRequested < item.SlidingExpiration)
                     {
                         list.Add(item);
                     }

@@ -185,7 +185,7 @@ namespace RenteNor.Library.IO
 		public Token ObtainToken(TKey key, TimeSpan timeout, bool exitContext)
 		{
 			Token token = ObtainToken(key, false);
-			token.Wait(timeout, exitContext);
+			if (!token.IsRoot) token.Wait(timeout, exitContext);
 			return token;
 		}
 
@@ -193,7 +193,7 @@ namespace RenteNor.Library.IO
 		{
 			Token token = this.ObtainToken(key);
 			
-			if (block)
+			if (block && !token.IsRoot)
 				token.Wait();
 			
 			return token;

@@ -28,7 +28,7 @@ namespace RenteNor.Library.Cache
 			if (requestTimeout < TimeSpan.Zero)
 				throw new ArgumentOutOfRangeException("requestTimeout", "The request timeout period must be greater than or equal to TimeSpan.Zero.");
 			else if (requestTimeout == TimeSpan.Zero)
-				_requestTimeout = TimeSpan.MaxValue;
+				_requestTimeout = System.Threading.Timeout.InfiniteTimeSpan;
 			else
 				_requestTimeout = requestTimeout;
 
@@ -110,6 +110,8 @@ namespace RenteNor.Library.Cache
 									value = item.Value;
 								}
 							}
+							else
+								token.SetResult(new ReactiveLoadingCacheItem<TVALUE>() { IsValid = false });
 						}
 						catch(Exception ex)
 						{
@@ -249,7 +251,7 @@ namespace RenteNor.Library.Cache
 
 				// Check for Absolute and Sliding Expiration
 				if (item.AbsoluteExpiration > nowTime
-					&& item.LastRequested.Add(item.SlidingExpiration) > nowTime)
+					&& nowTime - item.LastRequested < item.SlidingExpiration)
 				{
 					newDictionary.Add(itemKey, item);
 				}

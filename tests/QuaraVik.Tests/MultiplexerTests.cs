@@ -1,0 +1,47 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using RenteNor.Library.IO;
+using Xunit;
+
+namespace QuaraVik.Tests
+{
+    public class MultiplexerTests
+    {
+        [Fact]
+        public void ConcurrentTokensShareTheRootsResultOrException()
+        {
+            var multiplexer = new RequestMultiplexer<string, string>();
+            var root = multiplexer.ObtainToken("r");
+            var joiner = multiplexer.ObtainToken("r");
+            Assert.True(root.IsRoot);
+            Assert.False(joiner.IsRoot);
+            var waiting = Task.Run(() => { joiner.Wait(TimeSpan.FromSeconds(5), false); return joiner.Result; });
+            root.SetResult("done");
+            Assert.Equal("done", waiting.Result);
+            Assert.True(multiplexer.ObtainToken("r").IsRoot);   // a finished request is not joined
+
+            root = multiplexer.ObtainToken("e");
+            joiner = multiplexer.ObtainToken("e");
+            root.SetResult(new InvalidOperationException());
+            joiner.Wait();
+            Assert.True(joiner.HasException);
+            Assert.Throws<InvalidOperationException>(() => joiner.Result);
+        }
+
+        [Fact]
+        public void BlockingObtainTokenReturnsTheRootAtOnce()
+        {
+            var multiplexer = new RequestMultiplexer<string, string>();
+            var root = Task.Run(() => multiplexer.ObtainToken("t", TimeSpan.FromSeconds(5), false));
+            Assert.True(root.Wait(2000) && root.Result.IsRoot);
+            var joiner = Task.Run(() => multiplexer.ObtainToken("t", TimeSpan.FromSeconds(5), false).Result);
+            Thread.Sleep(300);
+            root.Result.SetResult("shared");
+            Assert.Equal("shared", joiner.Result);
+
+            var blocked = Task.Run(() => multiplexer.ObtainToken("b", true));
+            Assert.True(blocked.Wait(2000) && blocked.Result.IsRoot);
+        }
+    }
+}
