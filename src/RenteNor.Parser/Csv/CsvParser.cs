@@ -166,7 +166,7 @@ namespace RenteNor.Parser.Csv
 				}
 				
 				// Handle the last record.
-				if ( _buffer.Length > 0 )
+				if ( _buffer.Length > 0 || _imp.FieldIndex > 0 || _imp.FieldFormat != FieldFormat.Undetermined )
 				{
 					_imp.HandleRecordParsed();
 				}
@@ -245,7 +245,7 @@ namespace RenteNor.Parser.Csv
                 // Trigger handler.
                 if ( FieldParsed != null )
                 {
-                    FieldParsed( this, new CsvFieldParsedArgs( _imp.RecordIndex, _imp.FieldIndex, "A Field Name", value ) );
+                    FieldParsed( this, new CsvFieldParsedArgs( _imp.RecordIndex, _imp.FieldIndex, GetFieldName( _imp.FieldIndex ), value ) );
                 }
             }
         }
@@ -258,6 +258,8 @@ namespace RenteNor.Parser.Csv
 		private void Reset()
 		{
 			_imp.Reset();
+			_fieldNames.Clear();
+			_fieldIndices.Clear();
 		}
 
 		#region Events

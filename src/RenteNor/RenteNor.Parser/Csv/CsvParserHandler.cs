@@ -9,7 +9,7 @@ namespace RenteNor.Parser.Csv
 	{
 		public override void Handle(CsvParserHandlerArguments args)
 		{
-			if (args.Input.CurrentIsWhitespace)
+			if (args.Input.CurrentIsWhitespace && args.Input.CurrentChar != args.Parser.FieldDelimiter)
 			{
 				// Read whitespace
 				bool moveNext = true;
@@ -32,7 +32,7 @@ namespace RenteNor.Parser.Csv
 					}
 					else
 					{
-						moveNext = args.Input.MoveNext() && args.Input.CurrentIsWhitespace;
+						moveNext = args.Input.MoveNext() && args.Input.CurrentIsWhitespace && args.Input.CurrentChar != args.Parser.FieldDelimiter;
 					}
 				}
 

@@ -794,7 +794,7 @@ namespace RenteNor.Parser
 
 				offset -= oldBufferIdx;
 				
-				if (_bufferLength >= offset)
+				if (_bufferLength >= offset + oldBufferIdx)
 				{
 					newOffset = offset;
 					success = true;
