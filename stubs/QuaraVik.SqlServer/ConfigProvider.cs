@@ -21,7 +21,7 @@ namespace QuaraVik.SqlServer
         public static readonly Dictionary<(string Language, string TimeZoneID), TimeZoneData> TimeZones = new Dictionary<(string, string), TimeZoneData>();
         public static readonly List<FXTariffEntity> FXTariffs = new List<FXTariffEntity>();
         public static readonly List<SystemPropertyEntity> SystemProperties = new List<SystemPropertyEntity>();
-        public static readonly List<PolicySettingEntity> PolicySettings = new List<PolicySettingEntity>();
+        public static List<PolicySettingEntity> PolicySettings = new List<PolicySettingEntity>();
 
         public ServiceResponse GetSubjects(LanguageCode languageCode, out SubjectList subjects)
         {
@@ -63,8 +63,9 @@ namespace QuaraVik.SqlServer
 
         public ServiceResponse GetPolicySettings(out List<PolicySettingEntity> result)
         {
-            result = new List<PolicySettingEntity>(PolicySettings);
-            return ServiceResponse.OK;
+            List<PolicySettingEntity> rows = PolicySettings;
+            result = rows == null ? null : new List<PolicySettingEntity>(rows);
+            return rows == null ? (ServiceResponse)ResponseCode.DatabaseNotFound : ServiceResponse.OK;
         }
 
         public ServiceResponse GetFXTariff(CurrencyCode sellCurrency, CurrencyCode buyCurrency, DateTime index, out FXTariffEntity result)

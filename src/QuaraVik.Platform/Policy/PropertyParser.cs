@@ -52,7 +52,7 @@ namespace QuaraVik.Common.Policy
 
                 case "size":
                     {
-                        var v = Size.Empty;
+                        var v = (Size) new SizeConverter().ConvertFromInvariantString( setting.ValueAsString );
                         value = v;
                         break;
                     }
