@@ -66,6 +66,7 @@ namespace QuaraVik.Tests
                 Assert.Equal(new DateTime(2011, 2, 3), policy.SystemGenesisDate.Value);
                 Assert.Equal("NO", policy.SystemInvoiceCountry.Value.Code);
                 Assert.Equal(new Size(200, 100), policy.ProfileImageSize.Value);
+                Assert.Equal(new Size(300, 150), policy.CompanyLogoSize.Value);
                 Assert.Equal("Bergen", policy.SystemInvoiceCity.Value);
                 Assert.Equal(12, policy.TransactionHistoryScope.Value);
             },
@@ -75,6 +76,7 @@ namespace QuaraVik.Tests
                 "SystemGenesisDate", "DateTime", "2011-02-03",
                 "SystemInvoiceCountry", "CountryCode", "NO",
                 "ProfileImageSize", "Size", "200, 100",
+                "CompanyLogoSize", "Size", "wide",
                 "SystemInvoiceCity", "String", "Bergen",
                 "TransactionHistoryScope", "String", "24");
         }

@@ -52,8 +52,10 @@ namespace QuaraVik.Common.Policy
 
                 case "size":
                     {
-                        var v = (Size) new SizeConverter().ConvertFromInvariantString( setting.ValueAsString );
-                        value = v;
+                        var fragments = ( setting.ValueAsString ?? "" ).Split( ',' );
+                        int width, height;
+                        if ( fragments.Length == 2 && Int32.TryParse( fragments[0], out width ) && Int32.TryParse( fragments[1], out height ) )
+                            value = new Size( width, height );
                         break;
                     }
 
