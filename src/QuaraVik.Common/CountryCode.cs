@@ -37,7 +37,7 @@ namespace QuaraVik.Common
 
         public override bool Equals(object obj)
         {
-            return obj is CountryCode && ((CountryCode)obj)._code == _code;
+            return obj is CountryCode && (((CountryCode)obj)._code ?? "") == (_code ?? "");
         }
 
         public static implicit operator CountryCode(string code)

@@ -48,7 +48,7 @@ namespace QuaraVik.Common
 
         public override bool Equals(object obj)
         {
-            return obj is CurrencyCode && ((CurrencyCode)obj)._code == _code;
+            return obj is CurrencyCode && (((CurrencyCode)obj)._code ?? "") == (_code ?? "");
         }
 
         public static implicit operator CurrencyCode(string code)

@@ -18,16 +18,6 @@ namespace QuaraVik.Common
             _amount = amount;
         }
 
-        public CurrencyCode Currency
-        {
-            get { return _currency; }
-        }
-
-        public decimal Amount
-        {
-            get { return _amount; }
-        }
-
         /// <summary>
         /// Represents no amount of no currency.
         /// </summary>
@@ -43,11 +33,6 @@ namespace QuaraVik.Common
         {
             CurrencyCode currency = reader.ReadString();
             return new CurrencyValue(currency, reader.ReadDecimal());
-        }
-
-        public override string ToString()
-        {
-            return string.Format("{0}:{1}", _currency, _amount);
         }
 
         public override int GetHashCode()

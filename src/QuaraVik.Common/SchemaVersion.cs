@@ -44,10 +44,5 @@ namespace QuaraVik.Common
         {
             return _major == major && _minor == minor && _build == build;
         }
-
-        public override string ToString()
-        {
-            return string.Format("{0}.{1}.{2}", _major, _minor, _build);
-        }
     }
 }

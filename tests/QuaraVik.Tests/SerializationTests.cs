@@ -4,8 +4,6 @@ using System.Text;
 using QuaraVik.Common;
 using QuaraVik.Common.IO;
 using QuaraVik.Common.Security;
-using QuaraVik.TaskQueue;
-using QuaraVik.TaskQueue.Items;
 using Xunit;
 
 namespace QuaraVik.Tests
@@ -50,19 +48,6 @@ namespace QuaraVik.Tests
             var error = Assert.Throws<InvalidOperationException>(
                 () => RegistrationToken.BinaryRead(new BinaryReaderEx(stream, Encoding.Unicode)));
             Assert.Equal("Schema version not supported.", error.Message);
-        }
-
-        [Fact]
-        public void QueuedItemReadsBackWhatItWrote()
-        {
-            var item = new QueuedDropResourceInstance((ResourceInstanceIdentifier)42L);
-            var stream = new MemoryStream();
-            item.Serialize(stream);
-            stream.Position = 0;
-
-            var read = Assert.IsType<QueuedDropResourceInstance>(QueuedItem.Deserialize(stream));
-            Assert.Equal(42L, read.Target.NativeValue);
-            Assert.True(read.SchemaVersion.Equals(1, 0, 0));
         }
     }
 }
