@@ -161,7 +161,7 @@ namespace QuaraVik.Tests
             var activation = new DateTime(2032, 1, 2, 3, 4, 5, DateTimeKind.Utc);
             var calls = new List<Tuple<Func<ServiceResponse>, QueuedItem>>();
             Action<Func<ServiceResponse>, QueuedItem> add = (call, expected) => calls.Add(Tuple.Create(call, expected));
-            add(() => QueueManager.Enqueue(new QueuedFeedbackRequired(new ScheduleItemIdentifier(51))), new QueuedFeedbackRequired(new ScheduleItemIdentifier(51)));
+            add(() => QueueManager.Enqueue(new QueuedUserMessage("Sam", "Rut", "s@q.example", "r@q.example", "Hi", "Text")), new QueuedUserMessage("Sam", "Rut", "s@q.example", "r@q.example", "Hi", "Text"));
             add(() => QueueManager.Enqueue(new QueuedExpireAppointment(new ScheduleItemIdentifier(52)), activation), new QueuedExpireAppointment(new ScheduleItemIdentifier(52)));
             add(() => QueueManager.EnqueueMoneyDownloadConfirmation(Confirmation()), new QueuedMoneyDownloadConfirmation(Confirmation()));
             add(() => QueueManager.EnqueueSendRegisterUser(Registration()), new QueuedSendRegisterUser(Registration()));
