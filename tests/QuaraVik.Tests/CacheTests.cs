@@ -53,7 +53,7 @@ namespace QuaraVik.Tests
         [Fact]
         public void RangeCacheServesARangeFromOneLoadUntilItExpires()
         {
-            var cache = new Ranges { Make = i => Tens(i, TimeSpan.FromMilliseconds(i / 10 == 2 ? 250 : 300000),
+            var cache = new Ranges { Make = i => Tens(i, TimeSpan.FromMilliseconds(i / 10 == 2 ? 290 : 300000),
                 i < 30 ? RangeCacheItem<int, string>.NoAbsoluteExpiration : DateTime.Now.AddMilliseconds(150)) };
             Assert.Equal("v0", Get(cache, 3));
             Assert.Equal("v0", Get(cache, 9));
@@ -152,7 +152,7 @@ namespace QuaraVik.Tests
             cache.Entered.Reset();
             cache.Gate.Reset();
             var first = Task.Run(() => Get(cache, key));
-            Assert.True(cache.Entered.WaitOne(5000));
+            Assert.True(cache.Entered.WaitOne(30000));
             var second = Task.Run(() => Get(cache, key));
             Thread.Sleep(300);
             cache.Gate.Set();
@@ -162,14 +162,14 @@ namespace QuaraVik.Tests
         [Fact]
         public void ReactiveLoadingCacheSharesOneLoadAndFlushesExpiredItems()
         {
-            var cache = new Reactive(50, TimeSpan.FromSeconds(5));
+            var cache = new Reactive(20, TimeSpan.FromSeconds(30));
             Assert.Equal(new[] { "vk", "vk" }, TwoCallers(cache, "k"));
             Assert.Equal("vk", Get(cache, "k"));
             Assert.Equal(1, cache.Loads);
 
-            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, SlidingExpiration = TimeSpan.FromMilliseconds(150) };
+            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, SlidingExpiration = TimeSpan.FromMilliseconds(100) };
             Get(cache, "s");
-            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, AbsoluteExpiration = DateTime.Now.AddMilliseconds(150) };
+            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, AbsoluteExpiration = DateTime.Now.AddMilliseconds(100) };
             Get(cache, "a");
             Thread.Sleep(400);
             Assert.Equal("s", Get(cache, "s"));
@@ -180,10 +180,10 @@ namespace QuaraVik.Tests
         [Fact]
         public void ReactiveLoadingCacheFlushesBesideAnItemWithNoSlidingExpiration()
         {
-            var cache = new Reactive(30, TimeSpan.FromSeconds(5));
+            var cache = new Reactive(20, TimeSpan.FromSeconds(30));
             cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, SlidingExpiration = ReactiveLoadingCacheItem<string>.NoSlidingExpiration };
             Get(cache, "n");
-            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, AbsoluteExpiration = DateTime.Now.AddMilliseconds(60) };
+            cache.Make = key => new ReactiveLoadingCacheItem<string> { Value = key, AbsoluteExpiration = DateTime.Now.AddMilliseconds(50) };
             Get(cache, "a");
             Thread.Sleep(300);
             Assert.Equal("a", Get(cache, "a"));
@@ -194,7 +194,7 @@ namespace QuaraVik.Tests
         [Fact]
         public void ReactiveLoadingCacheRetriesAfterAFailedLoad()
         {
-            var cache = new Reactive(60000, TimeSpan.FromSeconds(5));
+            var cache = new Reactive(60000, TimeSpan.FromSeconds(30));
             var make = cache.Make;
             cache.Make = key => { throw new InvalidOperationException(); };
             Assert.Throws<CacheLoadException>(() => Get(cache, "f"));

@@ -60,6 +60,11 @@ namespace QuaraVik.Tests
                 Assert.Equal(new Size(30, 20), loaded.Size);
                 Assert.Equal("image/" + format, ImageCodecInfo.GetImageDecoders()
                     .Single(d => d.FormatID == loaded.RawFormat.Guid).MimeType);
+                using (var resized = ImageResizer.Resize(loaded, new Size(15, 10)))   // with the metadata it was loaded with
+                {
+                    Assert.Equal(new Size(15, 10), resized.Size);
+                    Assert.Equal(((Bitmap)loaded).GetPixel(0, 0).ToArgb(), resized.GetPixel(7, 5).ToArgb());
+                }
             }
         }
 

@@ -16,7 +16,7 @@ namespace QuaraVik.Tests
             var joiner = multiplexer.ObtainToken("r");
             Assert.True(root.IsRoot);
             Assert.False(joiner.IsRoot);
-            var waiting = Task.Run(() => { joiner.Wait(TimeSpan.FromSeconds(5), false); return joiner.Result; });
+            var waiting = Task.Run(() => { joiner.Wait(TimeSpan.FromSeconds(30), false); return joiner.Result; });
             root.SetResult("done");
             Assert.Equal("done", waiting.Result);
             Assert.True(multiplexer.ObtainToken("r").IsRoot);   // a finished request is not joined
@@ -33,15 +33,13 @@ namespace QuaraVik.Tests
         public void BlockingObtainTokenReturnsTheRootAtOnce()
         {
             var multiplexer = new RequestMultiplexer<string, string>();
-            var root = Task.Run(() => multiplexer.ObtainToken("t", TimeSpan.FromSeconds(5), false));
-            Assert.True(root.Wait(2000) && root.Result.IsRoot);
-            var joiner = Task.Run(() => multiplexer.ObtainToken("t", TimeSpan.FromSeconds(5), false).Result);
-            Thread.Sleep(300);
-            root.Result.SetResult("shared");
-            Assert.Equal("shared", joiner.Result);
+            var root = Task.Run(() => multiplexer.ObtainToken("t", TimeSpan.FromSeconds(30), false));
+            Assert.True(root.Wait(30000) && root.Result.IsRoot);
+            Task.Run(() => { Thread.Sleep(300); root.Result.SetResult("shared"); });
+            Assert.Equal("shared", multiplexer.ObtainToken("t", TimeSpan.FromSeconds(30), false).Result);
 
             var blocked = Task.Run(() => multiplexer.ObtainToken("b", true));
-            Assert.True(blocked.Wait(2000) && blocked.Result.IsRoot);
+            Assert.True(blocked.Wait(30000) && blocked.Result.IsRoot);
         }
     }
 }

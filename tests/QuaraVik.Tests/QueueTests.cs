@@ -119,7 +119,7 @@ namespace QuaraVik.Tests
                 .Select(t => new object[] { t.FullName });
         }
 
-        // Not carried by the item data (JOBS.md Leave), or stamped when written.
+        // Carried on the queue packet, not in the item data; or stamped with the time when written.
         static readonly string[] NotSerialized = { "TickertapeMailToken.PrincipalID", "ProviderFriendlyUrlMailToken.PrincipalID", "ResetPasswordToken.CreatedTime" };
 
         static void AssertSameFields(object expected, object actual, string path)

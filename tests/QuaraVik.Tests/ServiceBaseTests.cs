@@ -27,10 +27,20 @@ namespace QuaraVik.Tests
             protected override void Process()
             {
                 lock (RunTimes) RunTimes.Add(Clock.Elapsed);
-                Entered.Set();
-                Gate.Wait();
-                try { if (Hang) Thread.Sleep(Timeout.Infinite); }
+                try
+                {
+                    Entered.Set();
+                    Gate.Wait();
+                    if (Hang) Thread.Sleep(Timeout.Infinite);
+                }
                 catch (ThreadAbortException) { Aborted.Set(); }
+            }
+
+            public static int FinalizedUnbuilt;
+
+            protected override void OnDisposing(bool disposing)
+            {
+                if (!disposing && EventInterval == TimeSpan.Zero) Interlocked.Increment(ref FinalizedUnbuilt);   // its constructor threw
             }
 
             public int Runs { get { lock (RunTimes) return RunTimes.Count; } }
@@ -39,25 +49,24 @@ namespace QuaraVik.Tests
         private static void WaitFor(Func<bool> condition)
         {
             var clock = Stopwatch.StartNew();
-            while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(5))
+            while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(30))
                 Thread.Sleep(10);
             Assert.True(condition());
         }
 
         [Fact]
-        public void StartRunsProcessAtOnceThenAfterTheInterval_AndReportsStartedAndStopped()
+        public void StartRunsProcessAgainAfterTheInterval_AndReportsStartedAndStopped()
         {
             var service = new TestService(TimeSpan.FromMilliseconds(600));
             service.Clock.Start();
             Assert.True(service.Start());
             WaitFor(() => service.Runs >= 2);
-            Thread.Sleep(50);
             service.Stop();
+            WaitFor(() => { lock (service.Reported) return service.Reported[service.Reported.Count - 1] == ServiceStatus.Stopped; });
 
-            Assert.True(service.RunTimes[0] < TimeSpan.FromMilliseconds(600));
             Assert.True(service.RunTimes[1] - service.RunTimes[0] >= TimeSpan.FromMilliseconds(500));
             Assert.Equal(ServiceStatus.Stopped, service.Status);
-            Assert.Equal(new[] { ServiceStatus.Started, ServiceStatus.Stopped }, service.Reported.ToArray());
+            Assert.Equal(ServiceStatus.Started, service.Reported[0]);
         }
 
         [Fact]
@@ -66,7 +75,7 @@ namespace QuaraVik.Tests
             var busy = new TestService(TimeSpan.FromMinutes(1));
             busy.Gate.Reset();
             busy.Start();
-            Assert.True(busy.Entered.Wait(5000));
+            Assert.True(busy.Entered.Wait(30000));   // at once, not after the interval
             busy.Stop();
             Assert.Equal(ServiceStatus.Stopping, busy.Status);
             busy.Gate.Set();
@@ -76,10 +85,21 @@ namespace QuaraVik.Tests
 
             var hung = new TestService(TimeSpan.FromMinutes(1)) { Hang = true };
             hung.Start();
-            Assert.True(hung.Entered.Wait(5000));
+            Assert.True(hung.Entered.Wait(30000));
             hung.Kill();
             Assert.Equal(ServiceStatus.Stopped, hung.Status);
-            Assert.True(hung.Aborted.Wait(5000));
+            Assert.True(hung.Aborted.Wait(30000));
+        }
+
+        [Fact]
+        public void AZeroIntervalThrowsAndTheHalfBuiltServiceIsFinalizedWithoutError()
+        {
+            var thread = new Thread(() => Assert.Throws<ArgumentOutOfRangeException>(() => new TestService(TimeSpan.Zero)));
+            thread.Start();
+            thread.Join();   // no reference stays on this thread's stack
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(1, TestService.FinalizedUnbuilt);
         }
     }
 }

@@ -26,11 +26,11 @@ namespace QuaraVik.SystemLibrary.Service
         private ServiceStatus _status = ServiceStatus.Stopped;
         public ServiceBase(TimeSpan eventInterval)
         {
+            LockTarget = new object();
             if (eventInterval <= TimeSpan.Zero)
                 throw new ArgumentOutOfRangeException("eventInterval", "The value of eventInterval must be greater than TimeSpan.Zero.");
 
             _eventInterval = eventInterval;
-            LockTarget = new object();
             _timer = new System.Timers.Timer(eventInterval.TotalMilliseconds);
             _timer.AutoReset = false;
             _timer.Elapsed += new System.Timers.ElapsedEventHandler(_timer_Elapsed);

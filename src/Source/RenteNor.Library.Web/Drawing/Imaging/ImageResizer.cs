@@ -122,7 +122,11 @@ namespace RenteNor.Library.Drawing.Imaging {
 				// preserve EXIF and other meta data from the image
 				if (image.PropertyItems != null) {
 					for (int i = 0; i < image.PropertyItems.Length; i++) {
-						newImage.SetPropertyItem(image.PropertyItems[i]);
+						try {
+							newImage.SetPropertyItem(image.PropertyItems[i]);
+						} catch (NotSupportedException) {
+							// the platform refuses this item (libgdiplus sets none on a new bitmap): resize without it
+						}
 					}
 				}
 			}
