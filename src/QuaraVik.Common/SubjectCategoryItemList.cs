@@ -15,7 +15,7 @@ namespace QuaraVik.Common
         {
         }
 
-        public void SortByName()
+        public virtual void SortByName()
         {
             ((List<ISubjectCategoryItem>)Items).Sort((x, y) => String.Compare(x.SubjectName, y.SubjectName, StringComparison.CurrentCulture));
         }
@@ -37,6 +37,11 @@ namespace QuaraVik.Common
             internal ReadOnly(IList<ISubjectCategoryItem> items)
                 : base(items)
             {
+            }
+
+            public override void SortByName()
+            {
+                throw new NotSupportedException(EnvironmentMessage.InstanceReadOnly);
             }
 
             protected override void InsertItem(int index, ISubjectCategoryItem item)

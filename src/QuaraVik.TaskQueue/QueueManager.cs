@@ -314,7 +314,7 @@ namespace QuaraVik.TaskQueue
                 packet = QueuedItemPacket.Create( item );
 
                 // Set 32 day delay to activation
-                packet.ActivationTime = DateTime.Now.AddDays( 32.0 );
+                packet.ActivationTime = DateTime.UtcNow.AddDays( 32.0 );
 
                 // Enqueue.
                 QueuedItemIdentifier identifier;

@@ -67,7 +67,7 @@ namespace QuaraVik.SystemLibrary.Security
             item = new ProviderProfileToken();
             ServiceResponse response = (ServiceResponse)ResponseCode.OK;
             if (string.IsNullOrWhiteSpace(s))
-                response = (ServiceResponse)ResponseCode.UnpackingStreamDidNotMatchExpectation;
+                return (ServiceResponse)ResponseCode.UnpackingStreamDidNotMatchExpectation;
 
             try
             {

@@ -288,6 +288,26 @@ namespace QuaraVik.Tests
             Assert.False(cache.TryGetValue("n", out value));
         }
 
+        [Fact]
+        public void SnapshotCacheReadsSurviveAConcurrentClear()
+        {
+            var cache = new Snapshot(TimeSpan.Zero);
+            int value;
+            bool done = false;
+            var clearing = Task.Run(() => { while (!Volatile.Read(ref done)) { cache.Clear(); Thread.SpinWait(50); } });
+            try
+            {
+                // the race is narrow: it takes a few seconds of reads to land in it
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 3000; )
+                    cache.TryGetValue("n", out value);
+            }
+            finally
+            {
+                Volatile.Write(ref done, true);
+                clearing.Wait();
+            }
+        }
+
         class Context : ContextCache<int, string>
         {
             public readonly DefaultContextSource Source = DefaultContextSource.Create();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using QuaraVik.Common;
 using QuaraVik.Common.Accounts;
 using QuaraVik.Common.Cache;
@@ -62,6 +63,31 @@ namespace QuaraVik.Tests
         public void APerRequestCacheLoadsOncePerContext(string cache)
         {
             Caches[cache]();
+        }
+
+        [Fact]
+        public void EachThreadHasItsOwnContextFromTheSharedSource()
+        {
+            ApplicationUser first = new ApplicationUser(), second = new ApplicationUser(), onThread = null, value;
+            IAConfig.Source = DefaultContextSource.Create();
+            IAConfig.Source.EnsureContext();
+            UserProvider.ApplicationUsers[User] = first;
+            Assert.True(ApplicationUserCache.Singleton.TryGet(User, true, out value).IsValid);
+            UserProvider.ApplicationUsers[User] = second;
+
+            var thread = new Thread(() =>
+            {
+                IAConfig.Source.EnsureContext();
+                ApplicationUserCache.Singleton.TryGet(User, true, out onThread);
+                IAConfig.Source.ReleaseContext();
+            });
+            thread.Start();
+            thread.Join();
+
+            Assert.Same(second, onThread);
+            Assert.True(ApplicationUserCache.Singleton.TryGet(User, true, out value).IsValid);
+            Assert.Same(first, value);
+            IAConfig.Source.ReleaseContext();
         }
 
         [Fact]

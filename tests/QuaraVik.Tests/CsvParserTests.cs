@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using RenteNor.Parser;
 using RenteNor.Parser.Csv;
 using Xunit;
 
@@ -71,6 +72,17 @@ namespace QuaraVik.Tests
         }
 
         [Fact]
+        public void HeaderWithAnEmptyFieldNameStillParses()
+        {
+            var parser = new CsvParser { FieldNamesInFirstRow = true };
+            var records = Collect(parser);
+
+            parser.Parse("id,,name\n1,x,Ann\n");
+
+            Assert.Equal("Ann", records[0].GetValue("name"));
+        }
+
+        [Fact]
         public void TabDelimiterSeparatesFields()
         {
             var parser = new CsvParser { FieldDelimiter = '\t' };
@@ -92,6 +104,23 @@ namespace QuaraVik.Tests
             parser.Parse(field);
 
             Assert.Equal("\"" + new string('x', 60), records[0].Values[0]);
+        }
+
+        // The reader looks ahead no further than its buffer (8 here) holds from the current character.
+        [Theory]
+        [InlineData("abcdefghijkl", 0, null, -1)]
+        [InlineData("abcdef", 3, null, -1)]
+        [InlineData("abcdefghij kl", 3, null, 7)]
+        [InlineData("abcdefghijkl", 0, "xy", -1)]
+        [InlineData("abcdef", 3, "xy", -1)]
+        [InlineData("abcdefghijkl", 3, "jk", 6)]
+        public void ReaderFindsTheNextWhitespaceOrTokenWithinItsLookAhead(string text, int moves, string token, int expected)
+        {
+            var reader = new ParserReader(8) { Reader = new StringReader(text) };
+            for (int i = 0; i <= moves; i++)
+                reader.MoveNext();
+
+            Assert.Equal(expected, token == null ? reader.IndexOfNextWhitespace() : reader.IndexOfToken(token));
         }
 
         [Theory]

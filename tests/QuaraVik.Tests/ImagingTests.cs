@@ -24,6 +24,7 @@ namespace QuaraVik.Tests
             using (var wide = Filled(200, 100))
             using (var tall = Filled(100, 200))
             using (var small = Filled(20, 10))
+            using (var squarish = Filled(110, 100))
             {
                 using (var resized = ImageResizer.Resize(wide, new Size(50, 40)))
                 {
@@ -37,7 +38,9 @@ namespace QuaraVik.Tests
                 using (var optimal = ImageResizer.ScaleOptimal(tall, new Size(60, 60)))
                     Assert.Equal(new Size(30, 60), optimal.Size);
                 using (var optimal = ImageResizer.ScaleOptimal(small, new Size(100, 100)))
-                    Assert.Equal(new Size(100, 100), optimal.Size);
+                    Assert.Equal(new Size(100, 50), optimal.Size);
+                using (var optimal = ImageResizer.ScaleOptimal(squarish, new Size(100, 50)))
+                    Assert.Equal(new Size(55, 50), optimal.Size);
             }
         }
 

@@ -27,6 +27,12 @@ namespace QuaraVik.Tests
             joiner.Wait();
             Assert.True(joiner.HasException);
             Assert.Throws<InvalidOperationException>(() => joiner.Result);
+
+            root = multiplexer.ObtainToken("s");
+            joiner = multiplexer.ObtainToken("s");
+            root.Result = "set";
+            joiner.Wait(TimeSpan.FromSeconds(5), false);
+            Assert.Equal("set", joiner.Result);
         }
 
         [Fact]

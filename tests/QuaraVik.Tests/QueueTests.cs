@@ -191,9 +191,11 @@ namespace QuaraVik.Tests
                 if (packet.ItemType == QueuedItemType.ExpireAppointment)
                     Assert.Equal(activation, packet.ActivationTime);
                 if (packet.ItemType == QueuedItemType.MoneyDownloadAudit)
-                    Assert.InRange(packet.ActivationTime, DateTime.Now.AddDays(32).AddMinutes(-1), DateTime.Now.AddDays(32));
+                    Assert.InRange(packet.ActivationTime, DateTime.UtcNow.AddDays(32).AddMinutes(-1), DateTime.UtcNow.AddDays(32));
                 if (packet.ItemType == QueuedItemType.SendTickertapeMail)
                     Assert.Equal(4102L, packet.PrincipalID.NativeValue);
+                if (packet.ItemType == QueuedItemType.SendProviderFriendlyUrlMail)
+                    Assert.Equal(4103L, packet.PrincipalID.NativeValue);
             }
         }
 

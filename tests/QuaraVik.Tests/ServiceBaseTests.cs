@@ -92,6 +92,23 @@ namespace QuaraVik.Tests
         }
 
         [Fact]
+        public void StopThenStartLeavesNoEarlierTimerToRunAlongside()
+        {
+            var service = new TestService(TimeSpan.FromMilliseconds(300));
+            service.Start();
+            WaitFor(() => service.Runs == 1);
+            service.Stop();
+            WaitFor(() => service.Status == ServiceStatus.Stopped);
+            service.Gate.Reset();
+            service.Start();
+            WaitFor(() => service.Runs == 2);
+            Thread.Sleep(600);   // past the interval that the first run set going
+            Assert.Equal(2, service.Runs);
+            service.Gate.Set();
+            service.Dispose();
+        }
+
+        [Fact]
         public void AZeroIntervalThrowsAndTheHalfBuiltServiceIsFinalizedWithoutError()
         {
             var thread = new Thread(() => Assert.Throws<ArgumentOutOfRangeException>(() => new TestService(TimeSpan.Zero)));

@@ -34,7 +34,7 @@ namespace QuaraVik.Common.Policy
             PolicyCacheExpiration = Add<TimeSpan>("PolicyCacheExpiration", TimeSpan.FromMinutes(5));
             SystemGenesisDate = Add<DateTime>("SystemGenesisDate", new DateTime(2010, 1, 1));
             RegisteredOfficeCountryCode = Add<string>("RegisteredOfficeCountryCode", "GB");
-            RegisteredOfficeTimeZoneID = Add<string>("RegisteredOfficeTimeZoneID", "Central European Standard Time");
+            RegisteredOfficeTimeZoneID = Add<string>("RegisteredOfficeTimeZoneID", "GMT Standard Time");
             SystemInvoiceCompanyName = Add<string>("SystemInvoiceCompanyName", "Tutor<span class=\"highlight2\">Hub</span>");
             SystemInvoiceCompanyNumber = Add<string>("SystemInvoiceCompanyNumber", "");
             SystemInvoiceSalesTaxNumber = Add<string>("SystemInvoiceSalesTaxNumber", "To be filled in.");

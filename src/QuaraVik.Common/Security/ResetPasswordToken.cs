@@ -87,7 +87,7 @@ namespace QuaraVik.Common.Security
 
             // Simply check that the input string isn't null
             if (String.IsNullOrWhiteSpace(s))
-                response = ResponseCode.ArgumentInvalid;
+                return ResponseCode.ArgumentInvalid;
 
             // Attempt to convert the string into a byte[]
             try

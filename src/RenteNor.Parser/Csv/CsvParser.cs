@@ -236,7 +236,7 @@ namespace RenteNor.Parser.Csv
             {
                 // Set the field name.
                 _fieldNames.Add( value );
-                if ( !_fieldIndices.ContainsKey( value ) )
+                if ( value != null && !_fieldIndices.ContainsKey( value ) )
                     _fieldIndices[value] = _imp.FieldIndex;
             }
             else
@@ -260,6 +260,8 @@ namespace RenteNor.Parser.Csv
 			_imp.Reset();
 			_fieldNames.Clear();
 			_fieldIndices.Clear();
+			_values.Clear();
+			_buffer.Length = 0;
 		}
 
 		#region Events

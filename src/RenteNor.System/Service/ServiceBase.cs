@@ -131,6 +131,7 @@ namespace QuaraVik.SystemLibrary.Service
                     }
                     else
                     {
+                        _timer.Stop();
                         Status = ServiceStatus.Stopped;
                         newStoppedTransition = true;
                         args = new ServiceStatusEventArgs(this.Status);
@@ -157,6 +158,7 @@ namespace QuaraVik.SystemLibrary.Service
 
             lock (LockTarget)
             {
+                _timer.Stop();
                 Status = ServiceStatus.Stopping;
                 thread = _currentThread;
                 _currentThread = null;
@@ -253,7 +255,12 @@ namespace QuaraVik.SystemLibrary.Service
 
         private void BrokerProcess()
         {
-            _processing = true;
+            lock (LockTarget)
+            {
+                if (Status != ServiceStatus.Started)
+                    return;
+                _processing = true;
+            }
             ServiceStatusEventArgs args = null;
 
             bool newStoppedTransition = false;
@@ -297,10 +304,14 @@ namespace QuaraVik.SystemLibrary.Service
             {
                 _processing = false;
                 _currentThread = null;
-                if (restartTimer)
+                lock (LockTarget)
                 {
-                    _timer.Interval = this.EventInterval.TotalMilliseconds;
-                    _timer.Start();
+                    // a Stop or Kill since the run keeps the timer stopped
+                    if (restartTimer && Status == ServiceStatus.Started)
+                    {
+                        _timer.Interval = this.EventInterval.TotalMilliseconds;
+                        _timer.Start();
+                    }
                 }
             }
         }
@@ -311,6 +322,8 @@ namespace QuaraVik.SystemLibrary.Service
             {
                 //Stop the service first.
                 Stop();
+                if (disposing)
+                    _timer.Dispose();
 
                 OnDisposing(disposing);
                 Disposed = true;

@@ -47,6 +47,8 @@ namespace QuaraVik.TaskQueue
 				var tickertapeMail = (QueuedTickertapeMail)item;
 				packet.PrincipalID = tickertapeMail != null ? tickertapeMail.Token.PrincipalID : packet.PrincipalID;
 			}
+			else if (item.ItemType == QueuedItemType.SendProviderFriendlyUrlMail)
+				packet.PrincipalID = ((QueuedProviderFriendlyUrlMail)item).Token.PrincipalID;
 
 			packet.SchemaVersion = item.SchemaVersion;
 			packet.ItemType = item.ItemType;

@@ -15,9 +15,9 @@ namespace QuaraVik.Common.Config
         #endregion
         #region Private Fields
         [ThreadStatic]
-        private IDictionary _fallbackContext = null;
+        private static IDictionary _fallbackContext = null;
         [ThreadStatic]
-        private int _referenceCount = 0;
+        private static int _referenceCount = 0;
         #endregion
 
         #region Public Static Methods

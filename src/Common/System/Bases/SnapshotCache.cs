@@ -36,7 +36,8 @@ namespace RenteNor.Library.Cache
                 }
             }
             value = default(TVALUE);
-            return _current != null && _current.TryGetValue(key, out value);
+            current = _current;
+            return current != null && current.TryGetValue(key, out value);
         }
 
         public void Clear()

@@ -280,7 +280,9 @@ namespace RenteNor.Library.Collections
 
             public void Reset()
             {
-                ((System.Collections.IEnumerator)this.InnerEnumerator).Reset();
+                System.Collections.IEnumerator inner = this.InnerEnumerator;
+                inner.Reset();
+                this.InnerEnumerator = (System.Collections.Generic.LinkedList<Range<TRange>>.Enumerator)inner;
             }
             #endregion
 

@@ -82,17 +82,15 @@ namespace QuaraVik.Common.Audit
 
 			if (File.Exists(filename))
 			{
-				TextReader r = new StreamReader(filename);
-				b.Append(r.ReadToEnd());
-				r.Close();
+				using (TextReader r = new StreamReader(filename))
+					b.Append(r.ReadToEnd());
 				b.AppendLine();
 				b.Append(entry);
 			}
 			else
 				b.Append(entry);
-			TextWriter w = new StreamWriter(filename);
-			w.Write(b.ToString());
-			w.Close();
+			using (TextWriter w = new StreamWriter(filename))
+				w.Write(b.ToString());
 
 		}
 

@@ -91,7 +91,7 @@ namespace RenteNor.Library.IO
 				if (!_isRoot)
 					throw new InvalidOperationException(string.Format("Only the root {0} can be modified.", this.GetType().FullName));
 
-				_context.Result = value;
+				SetResult(value);
 			}
 		}
 		#endregion
@@ -185,7 +185,15 @@ namespace RenteNor.Library.IO
 		public Token ObtainToken(TKey key, TimeSpan timeout, bool exitContext)
 		{
 			Token token = ObtainToken(key, false);
-			if (!token.IsRoot) token.Wait(timeout, exitContext);
+			try
+			{
+				if (!token.IsRoot) token.Wait(timeout, exitContext);
+			}
+			catch (MultiplexRequestTimeoutException)
+			{
+				token.Close();
+				throw;
+			}
 			return token;
 		}
 

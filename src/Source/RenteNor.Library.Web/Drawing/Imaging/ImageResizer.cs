@@ -18,15 +18,13 @@ namespace RenteNor.Library.Drawing.Imaging {
 			float scale;
 			// scale the image so that it might fit the optimal size, then correct the
 			// aspect ratio by correcting the minor measurement.
-			if (image.Width > image.Height)
+			if ((float) image.Width / (float) image.Height > (float) optimalSize.Width / (float) optimalSize.Height)
 				scale = (float) optimalSize.Width / (float) image.Width;
 			else
 				scale = (float) optimalSize.Height / (float) image.Height;
 
-			// only recompute the target size when the image is not smaller than the clamping size
-			if (scale <= 1.0f) {
-				optimalSize = new Size((int)(image.Width * scale), (int)(image.Height * scale));
-			}
+			// recompute the target size, smaller images included, so that the aspect ratio is kept
+			optimalSize = new Size((int)(image.Width * scale), (int)(image.Height * scale));
 
 			return Resize(
 				image,

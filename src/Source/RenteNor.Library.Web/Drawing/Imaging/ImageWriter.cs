@@ -70,12 +70,12 @@ namespace RenteNor.Library.Drawing.Imaging {
 			if (imageCodecInfo == null)
 				throw new InvalidOperationException(String.Format("Codec not supported - not Codec exists for the MIME type \"{0}\".", mimeType));
 
-			EncoderParameters encoderParams = new EncoderParameters(2);
-			
-			encoderParams.Param[0] = new EncoderParameter(Encoder.Quality, quality);
-			encoderParams.Param[1] = new EncoderParameter(Encoder.ColorDepth, colorDepth);
+			using (EncoderParameters encoderParams = new EncoderParameters(2)) {
+				encoderParams.Param[0] = new EncoderParameter(Encoder.Quality, quality);
+				encoderParams.Param[1] = new EncoderParameter(Encoder.ColorDepth, colorDepth);
 
-			image.Save(stream, imageCodecInfo, encoderParams);
+				image.Save(stream, imageCodecInfo, encoderParams);
+			}
 		}
 
 	}

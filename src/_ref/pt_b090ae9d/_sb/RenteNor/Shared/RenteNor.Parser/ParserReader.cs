@@ -578,11 +578,13 @@ namespace RenteNor.Parser
 					else idx = internalIdx;
 				}
 
-				if (idx < 0 && TryEnsureScope(internalIdx, out internalIdx))
+				// search on past the buffer only when a flush brings in the next character
+				internalIdx -= _bufferIdx;
+				if (idx < 0 && TryEnsureScope(internalIdx + 1))
 					idx = ResolveWhitespaceIndex(internalIdx, targetNonWhitespace);
 			}
 
-			return idx - _bufferIdx;
+			return idx < 0 ? -1 : idx - _bufferIdx;
 		}
 
 		/// <summary>
@@ -629,7 +631,7 @@ namespace RenteNor.Parser
 				if (_bufferLength - _bufferIdx < checkLength) Flush();
 
 				int j = _bufferIdx + offset;
-				do
+				while (idx < 0 && !(j + token.Length > _bufferLength))
 				{
 					int i = 0;
 					int internalIdx = j;
@@ -643,15 +645,16 @@ namespace RenteNor.Parser
 					if (i == token.Length) idx = j;
 					else j++;
 				}
-				while(idx < 0 && !(j + token.Length > _bufferLength));
 
-				if (idx < 0 && TryEnsureScope(j, out j))
+				// search on past the buffer only when a flush brings in enough characters
+				j -= _bufferIdx;
+				if (idx < 0 && TryEnsureScope(j + token.Length))
 				{
 					idx = IndexOfToken(token, j);
 				}
 			}
 
-			return idx - _bufferIdx;
+			return idx < 0 ? -1 : idx - _bufferIdx;
 		}
 
 		/// <summary>
