@@ -50,7 +50,7 @@ namespace QuaraVik.TaskQueue
 
             QueuedItem result = null;
             Type type;
-            if (QueuedItemTypes.TryGetValue((QueuedItemType) qtype, out type))
+            if (QueuedItemTypes.TryGetValue(qtype, out type))
                 result = (QueuedItem)Activator.CreateInstance(type);
             else
                 result = new GenericQueuedItem();

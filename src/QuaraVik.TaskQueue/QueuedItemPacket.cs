@@ -27,8 +27,7 @@ namespace QuaraVik.TaskQueue
 			if (this.Data == null || this.Data.Length == 0)
 				return null;
 
-			QueuedItem item = QueuedItem.Deserialize(new MemoryStream(this.Data));
-			return item;
+			return QueuedItem.Deserialize(new MemoryStream(this.Data));
 		}
 
 		public static QueuedItemPacket Create(QueuedItem item)

@@ -89,9 +89,9 @@ namespace QuaraVik.Common.Cache
 				item.SlidingExpiration	= PolicyCache.Current.SubjectSlidingExpiration.Value;
 
 				CountryStubCollection items;
-				if (ProviderFactory.Singleton.ConfigProvider.GetCountries((LanguageCode)language, out items).IsValid)
+				if (ProviderFactory.Singleton.ConfigProvider.GetCountries(language, out items).IsValid)
 				{
-					if (LocalisationHelper.IsInvariantLanguage(language) || !(bool)PolicyCache.Current.DoCountryFallback)
+					if (LocalisationHelper.IsInvariantLanguage(language) || !PolicyCache.Current.DoCountryFallback)
 						item.Value = DetailCache.Create(items);					
 					else if (items.Count > 0)
 						item.Value = DetailCache.CreateWithFallback(items);

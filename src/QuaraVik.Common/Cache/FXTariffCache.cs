@@ -15,7 +15,7 @@ namespace QuaraVik.Common.Cache
             if (TariffCache.TryGet(new FXTradeDefinition(sellCurrency, buyCurrency), logicalTransactionTime, out result))
                 iResponse = ServiceResponse.OK;
             else
-                iResponse = (ServiceResponse)ResponseCode.NoMatchingTariffRate;
+                iResponse = ResponseCode.NoMatchingTariffRate;
             return iResponse;
         }
 
@@ -25,7 +25,7 @@ namespace QuaraVik.Common.Cache
             if (TariffCache.TryGet(trade, logicalTransactionTime, out result))
                 iResponse = ServiceResponse.OK;
             else
-                iResponse = (ServiceResponse)ResponseCode.NoMatchingTariffRate;
+                iResponse = ResponseCode.NoMatchingTariffRate;
             return iResponse;
         }
 
@@ -36,12 +36,11 @@ namespace QuaraVik.Common.Cache
                 bool rvalue = false;
 
                 item = new RangeCacheItem<DateTime, FXTariff>();
-                item.AbsoluteExpiration = DateTime.Now.Add((TimeSpan)PolicyCache.Current.FXTariffAbsoluteExpiration);
-                item.SlidingExpiration = (TimeSpan)PolicyCache.Current.FXTariffSlidingExpiration;
+                item.AbsoluteExpiration = DateTime.Now.Add(PolicyCache.Current.FXTariffAbsoluteExpiration);
+                item.SlidingExpiration = PolicyCache.Current.FXTariffSlidingExpiration;
 
                 FXTariffEntity tariffEntity;
-                ServiceResponse iResponse;
-                if ((iResponse = ProviderFactory.Singleton.ConfigProvider.GetFXTariff(key.SellCurrency, key.BuyCurrency, index, out tariffEntity)).IsValid)
+                if (ProviderFactory.Singleton.ConfigProvider.GetFXTariff(key.SellCurrency, key.BuyCurrency, index, out tariffEntity).IsValid)
                 {
                     item.Range = RenteNor.Library.Cache.Range<DateTime>.CreateValue(tariffEntity.ValidFrom, tariffEntity.ValidTo);
                     item.Value = new FXTariff(tariffEntity.SellCurrency, tariffEntity.BuyCurrency, tariffEntity.Rate);

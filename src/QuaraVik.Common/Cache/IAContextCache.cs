@@ -18,7 +18,7 @@ namespace QuaraVik.Common.Cache
 			// Initialise var to avoid CS0177 compiler error
 			value	=	default(TValue);
 
-			ServiceResponse code = (ServiceResponse)ResponseCode.Validation_Failed;
+			ServiceResponse code = ResponseCode.Validation_Failed;
 
 			if (useCache)
 			{

@@ -12,12 +12,12 @@ namespace QuaraVik.Common.Cache
 
         public static bool TryGetInvariantTimeZoneInfo(String timeZoneID, out TimeZoneInfo result)
         {
-            return _master.TryGetValue(new CacheKey((LanguageCode)"", timeZoneID), out result);
+            return _master.TryGetValue(new CacheKey("", timeZoneID), out result);
         }
 
         public static bool TryGetTimeZoneInfo(String timeZoneID, out TimeZoneInfo result)
         {
-            return _master.TryGetValue(new CacheKey((LanguageCode)Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName, timeZoneID), out result);
+            return _master.TryGetValue(new CacheKey(Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName, timeZoneID), out result);
         }
 
         /// <summary>

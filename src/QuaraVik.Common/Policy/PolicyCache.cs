@@ -44,7 +44,7 @@ namespace QuaraVik.Common.Policy
             SystemInvoiceCity = Add<string>("SystemInvoiceCity", "London");
             SystemInvoiceState = Add<string>("SystemInvoiceState", "");
             SystemInvoicePostCode = Add<string>("SystemInvoicePostCode", "To be filled in.");
-            SystemInvoiceCountry = Add<CountryCode>("SystemInvoiceCountry", (CountryCode)"GB");
+            SystemInvoiceCountry = Add<CountryCode>("SystemInvoiceCountry", "GB");
 
             TransactionHistoryScope = Add<int>("TransactionHistoryScope", 12);
             MaxGroupSessionAttendees = Add<int>("MaxGroupSessionAttendees", 10);

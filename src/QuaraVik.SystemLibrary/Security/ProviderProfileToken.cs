@@ -56,7 +56,7 @@ namespace QuaraVik.SystemLibrary.Security
             }
             catch
             {
-                response = (ServiceResponse)ResponseCode.InternalServiceError;
+                response = ResponseCode.InternalServiceError;
             }
 
             return response;
@@ -65,9 +65,9 @@ namespace QuaraVik.SystemLibrary.Security
         public static ServiceResponse Decrypt(string s, out ProviderProfileToken item)
         {
             item = new ProviderProfileToken();
-            ServiceResponse response = (ServiceResponse)ResponseCode.OK;
+            ServiceResponse response = ResponseCode.OK;
             if (string.IsNullOrWhiteSpace(s))
-                return (ServiceResponse)ResponseCode.UnpackingStreamDidNotMatchExpectation;
+                return ResponseCode.UnpackingStreamDidNotMatchExpectation;
 
             try
             {
@@ -79,11 +79,11 @@ namespace QuaraVik.SystemLibrary.Security
                 item.ResponseServiceId = ResponseServiceIdentifier.BinaryRead(reader);
                 item.FriendlyURL = reader.ReadBoolean();
 
-                response = (ServiceResponse)ResponseCode.OK;
+                response = ResponseCode.OK;
             }
             catch
             {
-                response = (ServiceResponse)ResponseCode.InternalServiceError;
+                response = ResponseCode.InternalServiceError;
             }
 
             return response;

@@ -178,7 +178,7 @@ namespace RenteNor.Library.IO
 			{ }
 
 			internal Token(TKey requestKeyInstance, RequestMultiplexer<TKey, TResult>.Token root)
-				: base(requestKeyInstance, (RequestMultiplexerToken<TKey, TResult>)root)
+				: base(requestKeyInstance, root)
 			{ }
 		}
 
