@@ -57,7 +57,7 @@ namespace QuaraVik.SqlServer
         public ServiceResponse CreateWorkHistory(ProviderIdentifier userID, WorkHistoryItem workHistory, out WorkHistoryIdentifier newID) => throw new NotImplementedException();
         public ServiceResponse UpdateWorkHistory(WorkHistoryItem workHistory) => throw new NotImplementedException();
         public ServiceResponse DeleteWorkHistory(WorkHistoryIdentifier workHistoryID) => throw new NotImplementedException();
-        public ServiceResponse GetWorkHistory(WorkHistoryIdentifier userID, out WorkHistoryItem workHistory) => throw new NotImplementedException();
+        public ServiceResponse GetWorkHistory(WorkHistoryIdentifier workHistoryID, out WorkHistoryItem workHistory) => throw new NotImplementedException();
         public ServiceResponse GetWorkHistory(ProviderIdentifier userID, out WorkHistoryItemCollection workHistoryCollection) => throw new NotImplementedException();
         public ServiceResponse CreateInternetLink(InternetLink internetLink,out InternetLinkIdentifier newID) => throw new NotImplementedException();
         public ServiceResponse UpdateInternetLink(InternetLink internetLink) => throw new NotImplementedException();

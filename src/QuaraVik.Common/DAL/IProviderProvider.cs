@@ -40,7 +40,7 @@ namespace QuaraVik.Common.DAL
         ServiceResponse CreateWorkHistory(ProviderIdentifier userID, WorkHistoryItem workHistory, out WorkHistoryIdentifier newID);
         ServiceResponse UpdateWorkHistory(WorkHistoryItem workHistory);
         ServiceResponse DeleteWorkHistory(WorkHistoryIdentifier workHistoryID);
-        ServiceResponse GetWorkHistory(WorkHistoryIdentifier userID, out WorkHistoryItem workHistory);
+        ServiceResponse GetWorkHistory(WorkHistoryIdentifier workHistoryID, out WorkHistoryItem workHistory);
         ServiceResponse GetWorkHistory(ProviderIdentifier userID, out WorkHistoryItemCollection workHistoryCollection);
 
         // internet links

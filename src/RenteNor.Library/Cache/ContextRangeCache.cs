@@ -50,28 +50,28 @@ namespace RenteNor.Library.Cache
 				else
 				{
 					bool										added		= false;
-					LinkedListNode<ContextRangeCacheItem<TRange, TValue>>	node1		= First;
+					LinkedListNode<ContextRangeCacheItem<TRange, TValue>>	node		= First;
 				
-					while (node1 != null && !added)
+					while (node != null && !added)
 					{
-						if (node1.Value.Range.Equals(item.Range))
+						if (node.Value.Range.Equals(item.Range))
 						{
-							node1.Value	= item;
+							node.Value	= item;
 							added		= true;
 						}
-						else if (item.Range.StartsOnOrAfterUpper(node1.Value.Range))
+						else if (item.Range.StartsOnOrAfterUpper(node.Value.Range))
 						{
-							AddBefore(node1, item);
+							AddBefore(node, item);
 							added		= true;
 						}
-						else if (node1.Value.Range.Intersects(item.Range) && !item.Range.EndsOnLower(node1.Value.Range))
+						else if (node.Value.Range.Intersects(item.Range) && !item.Range.EndsOnLower(node.Value.Range))
 						{
 							// Contained in a range the new range should take presendence, overwrite old range
-							node1.Value	= item;
+							node.Value	= item;
 							added		= true;
 						}
 
-						node1 = node1.Next;
+						node = node.Next;
 					}
 
 					if (!added)

@@ -69,7 +69,7 @@ namespace RenteNor.Library.Cache
             //reacquire the item
             RangeItemDictionary current = _current;
             RangeItemList list;
-            bool load = false;
+            bool itemFound = false;
             RangeCacheItem<TRange, TValue> item;
             if (current.TryGetValue(key, out list))
             {
@@ -81,7 +81,7 @@ namespace RenteNor.Library.Cache
                         now - item.LastRequested < item.SlidingExpiration
                     )
                     {
-                        load = true;
+                        itemFound = true;
                         item.LastRequested = now;
                         if (item.IsValid)
                         {
@@ -91,7 +91,7 @@ namespace RenteNor.Library.Cache
                     }
                 }
             }
-            if (!load)
+            if (!itemFound)
             {
                 if (TryLoadItem(key, index, out item))
                 {
@@ -175,15 +175,13 @@ namespace RenteNor.Library.Cache
             DateTime now = DateTime.Now;
             var flushed = new RangeItemDictionary(_current.Count);
             List<RangeCacheItem<TRange, TValue>> list = new List<RangeCacheItem<TRange, TValue>>();
-            RangeItemList l;
-            RangeCacheItem<TRange, TValue> item;
+            RangeItemList items;
             foreach (var key in _current.Keys)
             {
                 list.Clear();
-                l = _current[key];
-                foreach (var item1 in l)
+                items = _current[key];
+                foreach (var item in items)
                 {
-                    item = item1;
                     if (item.AbsoluteExpiration > now && now - item.LastRequested < item.SlidingExpiration)
                     {
                         list.Add(item);
@@ -191,16 +189,15 @@ namespace RenteNor.Library.Cache
                 }
                 if (list.Count > 0)
                 {
-                    if (list.Count != l.Count)
+                    if (list.Count != items.Count)
                     {
-                        l = new RangeItemList();
-                        foreach (var item1 in list)
+                        items = new RangeItemList();
+                        foreach (var item in list)
                         {
-                            item = item1;
-                            l.AddLast(item);
+                            items.AddLast(item);
                         }
                     }
-                    flushed[key] = l;
+                    flushed[key] = items;
                 }
             }
             return flushed;
