@@ -162,7 +162,7 @@ namespace QuaraVik.Common.Security {
         /// <returns></returns>
 		public static string GeneratePassword(string characterMap, int passwordLength) {
 			// Error Checks /////////////////////////
-			if (passwordLength < 0 || passwordLength > PasswordGenerator.MaxLength)
+			if (passwordLength < PasswordGenerator.MinLength || passwordLength > PasswordGenerator.MaxLength)
 				throw new ArgumentOutOfRangeException("passwordLength");
 
 			// guard - degenerate cases /////////////

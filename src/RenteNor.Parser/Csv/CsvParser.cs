@@ -24,7 +24,7 @@ namespace RenteNor.Parser.Csv
 		/// Creates a new instance.
 		/// </summary>
 		public CsvParser()
-			: this( 64 )
+			: this( ParserWriter.DEFAULT_BUFFER_SIZE )
 		{
 		}
 
@@ -156,7 +156,7 @@ namespace RenteNor.Parser.Csv
 							break;
 					}
 
-					// Progress to the _next character.
+					// Progress to the next character.
 					if ( !arguments.Handled )
 					{
 						inputWriter.MoveNext();
